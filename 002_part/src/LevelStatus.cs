@@ -49,11 +49,11 @@ public class LevelStatus : MonoBehaviour {
         }
 
 
-        if (PlayerPrefs.GetInt("LevelID")==level_no)
+        if (PlayerPrefs.GetInt("LevelID")==level_no && myObjectives.objectiveDone < myObjectives.totalObjectives)
         {
 
             // Only the current parking point's tag counts, and only when the current step is
-            // "Pick"; with objectiveDone equal to the sequence length this indexing throws.
+            // "Pick"; once every objective is done nothing is read.
             if (other.GetComponent<Collider>().tag == myObjectives.parkingPointArray[myObjectives.parkingObjectiveDone].tag && myObjectives.objectiveSeq[myObjectives.objectiveDone].Equals("Pick") )
             {
 

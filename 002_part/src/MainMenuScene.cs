@@ -64,6 +64,7 @@ public class MainMenuScene : MonoBehaviour {
 
 	public void RateUsPressed(){
 		audiosource.PlayOneShot (clickSound);
+		Application.OpenURL ("market://details?id=" + Application.bundleIdentifier);
 		
 
 		

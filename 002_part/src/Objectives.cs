@@ -84,9 +84,8 @@ public class Objectives : MonoBehaviour {
     {
         if (collider.gameObject.tag == "passenger")
         {
-            // Destroys the first object tagged "passenger" found, which need not be the one
-            // touched.
-            Destroy(GameObject.FindGameObjectWithTag("passenger"));
+            // Destroys the passenger that was touched.
+            Destroy(collider.gameObject);
         }
 
 
@@ -108,7 +107,7 @@ public class Objectives : MonoBehaviour {
         if (collider.gameObject.tag == "passenger")
         {
 
-            Destroy(GameObject.FindGameObjectWithTag("passenger"));
+            Destroy(collider.gameObject);
         }
     }
 
