@@ -161,9 +161,12 @@ public class GameTests {
         bus.position = new Vector3(3, 4, 5);
         Do("wait 0");
         Assert.Equal(bus.position, agent.destination);
-        Do("hit Passenger2");
-        Assert.Null(GameObject.Find("Passenger2"));
-        Assert.NotNull(GameObject.Find("Passenger1"));
+        foreach (var touch in new[] { "hit", "enter" }) {
+            Load("GamePlay", levelId: 1);
+            Do(touch + " Passenger2");
+            Assert.Null(GameObject.Find("Passenger2"));
+            Assert.NotNull(GameObject.Find("Passenger1"));
+        }
     }
 
     [Fact]
