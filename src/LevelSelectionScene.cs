@@ -20,7 +20,7 @@ public class LevelSelectionScene : MonoBehaviour {
 
 	void Start () {
 		lockImage.SetActive(false);
-	audioSource = Camera.main.gameObject.transform.GetComponent<AudioSource> () as AudioSource;
+	audioSource = Camera.main.gameObject.transform.GetComponent<AudioSource> ();
 	SetDefaultLevel ();
 	
 	GameObject.FindGameObjectWithTag ("ads_obj").SendMessage ("start_ad");

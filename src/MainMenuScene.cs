@@ -15,7 +15,7 @@ public class MainMenuScene : MonoBehaviour {
 	void Start () {
 		loadingImage.gameObject.SetActive (false);
 		exitDialogue.gameObject.SetActive (false);
-		audiosource = Camera.main.gameObject.transform.GetComponent<AudioSource> () as AudioSource;
+		audiosource = Camera.main.gameObject.transform.GetComponent<AudioSource> ();
 		// Keeps the screen awake for the whole session, not just this menu.
 		Screen.sleepTimeout = SleepTimeout.NeverSleep; 
 		
