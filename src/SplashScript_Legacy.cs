@@ -10,7 +10,7 @@ public class SplashScript_Legacy : MonoBehaviour
         for (var i = 0; i < GetComponent<ParticleEmitter>().particleCount; i++)
         {
             // Particles above maxEnergy spawn a splash; zeroing energy makes each trigger once.
-            if (!(ParticlesArray[i].energy <= GetComponent<ParticleEmitter>().maxEnergy))
+            if (ParticlesArray[i].energy > GetComponent<ParticleEmitter>().maxEnergy)
             {
                 var SplashObject = Instantiate(splash, ParticlesArray[i].position, Quaternion.identity);
                 ParticlesArray[i].energy = 0;
